@@ -180,7 +180,7 @@ namespace LAEngine
         public TransitionPic transPic;
         public void EnsureGrid()
         {
-            if (levelGrid == null) levelGrid = new levelGridArr();
+            if (levelGrid is null) levelGrid = new levelGridArr();
         }
         public gameInfo Clone()
         {
