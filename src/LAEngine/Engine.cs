@@ -2,6 +2,7 @@ using Newtonsoft.Json.Linq;
 using WPFObjects;
 
 namespace LAEngine {
+	// Загрузка спрайтов и уровней
 	public static class LAEngine {
 		// Файл данных с уровнями
 		public const string LevelsPath = "data/levels.json";
@@ -19,7 +20,6 @@ namespace LAEngine {
 
 		// Закрывает старый уровень и загружает уровень name
 		public static void ChangeLevel(ref gameInfo g, string name) {
-			g.transPic.Show(ref g.player);
 			if (g.levelPicture != null) g.levelPicture.Destroy();
 			g.levelGrid = new levelGridArr();
 
@@ -48,6 +48,8 @@ namespace LAEngine {
 				var at = e["at"].ToObject<int[]>();
 				g.levelGrid[at[1]].NullBasedArray[at[0]] = new levelGridRecord { CanUse = true, GridObject = o };
 			}
+			// Экран перехода показывается после загрузки, чтобы заблокировать и игрока первого уровня
+			g.transPic.Show(ref g.player);
 		}
 	}
 }
