@@ -40,6 +40,8 @@ namespace LAEngine {
 			// Grid cells are 48 px, so cell (2, 3) maps to (96, 144).
 			x *= 48;
 			y *= 48;
+			// ChangeSprite redraws at position, so it starts at the given cell.
+			position = new Point(x, y);
 			anims = new Dictionary<string, spriteInfo>();
 			defaultAnim = aname;
 			AddAnim(aname, frames, 160, true);
@@ -50,6 +52,8 @@ namespace LAEngine {
 			EnsureDefaults();
 			x *= 48;
 			y *= 48;
+			// ChangeSprite redraws at position, so it starts at the given cell.
+			position = new Point(x, y);
 			anims = new Dictionary<string, spriteInfo>();
 			defaultAnim = aname;
 			AddAnim(aname, frames, speed, looped);
@@ -216,11 +220,12 @@ namespace LAEngine {
 			var t = true;
 			var r = false;
 
-			// A press while the text is still typing shows the whole message at once and returns
-			// false.
+			// A press while the text is still typing shows the whole message at once and keeps the
+			// dialog open.
 			if (messageTimer != null && t && messageTimer.Enabled) {
 				messageTimer.Stop();
 				dialogBanner.Text = messages[messageNum];
+				r = true;
 			}
 			else {
 				// The first press after the banner was hidden starts at message 0; later presses
@@ -251,7 +256,7 @@ namespace LAEngine {
 				}
 			}
 
-			// True only when a new message has just started typing.
+			// True while the banner stays open.
 			return r;
 		}
 		// Добавляет очередной символ сообщения
