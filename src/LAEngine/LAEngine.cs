@@ -72,8 +72,6 @@ namespace LAEngine {
 
 		// Проигрывает анимацию
 		public void PlayAnim(string aname) {
-			var t = this;
-
 			// An unknown name throws KeyNotFoundException here, before the running animation is
 			// touched.
 			curAnim = anims[aname];
@@ -90,7 +88,7 @@ namespace LAEngine {
 			}
 
 			// Frame 0 is drawn at once instead of after the first tick.
-			t.ChangeSprite();
+			ChangeSprite();
 		}
 
 		// Удаляет спрайт
@@ -112,7 +110,7 @@ namespace LAEngine {
 			position = pos;
 		}
 		// Устанавливает позицию спрайта
-		public Point Pos { set { var t = this; t.SetPos(value); } }
+		public Point Pos { set { SetPos(value); } }
 
 		// Инициализирует поля
 		public void EnsureDefaults() {
@@ -131,8 +129,6 @@ namespace LAEngine {
 
 		// Обновляет кадры
 		internal void UpdateFrame() {
-			var t = this;
-
 			// A non-looping animation stops on its last frame: with 4 frames it shows 0, 1, 2, 3
 			// and then stops.
 			if (frameNum < curAnim.frames.Length - 1) frameNum++;
@@ -141,7 +137,7 @@ namespace LAEngine {
 				updater.Stop();
 				return;
 			}
-			t.ChangeSprite();
+			ChangeSprite();
 		}
 
 		// Все анимации обьекта
@@ -217,12 +213,11 @@ namespace LAEngine {
 
 		// Получает следующее сообщение
 		public bool NextMessage() {
-			var t = true;
 			var r = false;
 
 			// A press while the text is still typing shows the whole message at once and keeps the
 			// dialog open.
-			if (messageTimer != null && t && messageTimer.Enabled) {
+			if (messageTimer != null && messageTimer.Enabled) {
 				messageTimer.Stop();
 				dialogBanner.Text = messages[messageNum];
 				r = true;
@@ -425,9 +420,6 @@ namespace LAEngine {
 
 		// Перемещает объект на определенную точку
 		public void MoveOn(int x, int y, string dir, ref levelGridArr gridData) {
-			var t = true;
-			var t3 = this;
-
 			// No movement while a dialog is open.
 			if (isUsing) return;
 
@@ -435,10 +427,10 @@ namespace LAEngine {
 			// changes even when the step is refused.
 			this.dir = dir;
 
-			if (moveTimer != null && t && moveTimer.Enabled) return;
+			if (moveTimer != null && moveTimer.Enabled) return;
 			// The field is 27×16 cells (x 0–26, y 0–15), indexed by row y, then column x; a
 			// blocked or out-of-field target only turns the player.
-			if (t3.GetX + x < 0 || t3.GetX + x > 26 || t3.GetY + y < 0 || t3.GetY + y > 15 || gridData[t3.GetY + y].NullBasedArray[t3.GetX + x].CantGet) {
+			if (GetX + x < 0 || GetX + x > 26 || GetY + y < 0 || GetY + y > 15 || gridData[GetY + y].NullBasedArray[GetX + x].CantGet) {
 				sprite.PlayAnim("rotate" + dir);
 			}
 			else {
@@ -447,7 +439,7 @@ namespace LAEngine {
 				position.y += y;
 				// The 0.64 s glide matches the 640 ms moveTimer and the 4×160 ms walk animation,
 				// so the next step waits until the glide ends.
-				point.AnimMoveTo(t3.GetX * 48, t3.GetY * 48, 0.64);
+				point.AnimMoveTo(GetX * 48, GetY * 48, 0.64);
 				moveTimer = new Timers.Timer(640, StopMove);
 				moveTimer.Start();
 			}
@@ -461,18 +453,16 @@ namespace LAEngine {
 			else if (dir == "down") b0 = 1;
 
 			// When facing out of the field, the marker follows the player's own cell.
-			if (t3.GetX + b < 0 || t3.GetX + b > 26 || t3.GetY + b0 < 0 || t3.GetY + b0 > 15) useRect.Visible = gridData[t3.GetY].NullBasedArray[t3.GetX].CanUse;
+			if (GetX + b < 0 || GetX + b > 26 || GetY + b0 < 0 || GetY + b0 > 15) useRect.Visible = gridData[GetY].NullBasedArray[GetX].CanUse;
 			else {
 				// Facing a nextLevel cell leaves the marker as it was.
-				if (gridData[t3.GetY + b0].NullBasedArray[t3.GetX + b].GridObject != null && t && gridData[t3.GetY + b0].NullBasedArray[t3.GetX + b].GridObject.typeObject == "nextLevel") return;
-				useRect.Visible = gridData[t3.GetY + b0].NullBasedArray[t3.GetX + b].CanUse;
+				if (gridData[GetY + b0].NullBasedArray[GetX + b].GridObject != null && gridData[GetY + b0].NullBasedArray[GetX + b].GridObject.typeObject == "nextLevel") return;
+				useRect.Visible = gridData[GetY + b0].NullBasedArray[GetX + b].CanUse;
 			}
 		}
 
 		// Использует действие
 		public void UseGrid(levelGridArr gridData) {
-			var t = this;
-
 			int a, b;
 			a = 0;
 			b = 0;
@@ -481,11 +471,11 @@ namespace LAEngine {
 			else if (dir == "up") b = -1;
 			else if (dir == "down") b = 1;
 
-			if (t.GetX + a < 0 || t.GetX + a > 26 || t.GetY + b < 0 || t.GetY + b > 15) return;
+			if (GetX + a < 0 || GetX + a > 26 || GetY + b < 0 || GetY + b > 15) return;
 			// A usable cell must hold a GridObject, or the next lines throw
 			// NullReferenceException; only "message" objects act here.
-			if (!gridData[t.GetY + b].NullBasedArray[t.GetX + a].CanUse) return;
-			var gObj = gridData[t.GetY + b].NullBasedArray[t.GetX + a].GridObject;
+			if (!gridData[GetY + b].NullBasedArray[GetX + a].CanUse) return;
+			var gObj = gridData[GetY + b].NullBasedArray[GetX + a].GridObject;
 			if (gObj.typeObject == "message") {
 				// A true result locks MoveOn until the dialog closes.
 				isUsing = gObj.NextMessage();
@@ -503,9 +493,9 @@ namespace LAEngine {
 		}
 
 		// Получает X позицию объекта на сетке
-		public int GetX { get { var t = this; return t.ReadPositionX(); } }
+		public int GetX { get { return ReadPositionX(); } }
 		// Получает Y позицию объекта на сетке
-		public int GetY { get { var t = this; return t.ReadPositionY(); } }
+		public int GetY { get { return ReadPositionY(); } }
 
 		// Конструктор класса
 		protected internal PlayerWorld() : base() {
