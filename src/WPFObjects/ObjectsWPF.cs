@@ -82,9 +82,7 @@ namespace WPFObjects {
 
 		// Изменяет заливку WPF-объекта
 		internal void SetFill(Color value) {
-			var ol = this;
-
-			ol.Element().Fill = WPFObjects.ColorBrush(value);
+			Element().Fill = WPFObjects.ColorBrush(value);
 		}
 
 		// Изменяет заливку WPF-объекта в потоке интерфейса
@@ -97,19 +95,15 @@ namespace WPFObjects {
 
 		// Инициализирует внутренний объект
 		internal void InitOb1(double x, double y, double w, double h, Color c, FrameworkElement o, bool SetWH = true) {
-			var ol = this;
-
 			// Color is assigned only after InitOb has received the shape, because the fill setter
 			// works through Element().
-			ol.InitOb(x, y, w, h, o, SetWH, false);
-			ol.Color = c;
+			InitOb(x, y, w, h, o, SetWH, false);
+			Color = c;
 		}
 
 		// Изменяет границу WPF-объекта
 		internal void SetStroke(Color value) {
-			var ol = this;
-
-			ol.Element().Stroke = WPFObjects.ColorBrush(value);
+			Element().Stroke = WPFObjects.ColorBrush(value);
 		}
 
 		// Изменяет границу WPF-объекта в потоке интерфейса
@@ -120,13 +114,11 @@ namespace WPFObjects {
 
 		// Изменяет толщину границы WPF-объекта
 		internal void SetStrokeThickness(double value) {
-			var ol = this;
-
-			ol.Element().StrokeThickness = value;
+			Element().StrokeThickness = value;
 
 			// A thickness set with no stroke colour gets a black stroke so the border shows; a
 			// colour set earlier is kept.
-			if (ol.Element().Stroke == null) ol.Element().Stroke = WPFObjects.ColorBrush(Colors.Black);
+			if (Element().Stroke == null) Element().Stroke = WPFObjects.ColorBrush(Colors.Black);
 		}
 
 		// Изменяет толщину границы WPF-объекта в потоке интерфейса
@@ -137,43 +129,34 @@ namespace WPFObjects {
 
 		// Задает границу объекта и ее цвет
 		public BoundedObjectWPF SetBorder(double w, Color c) {
-			var ol = this;
 			// The colour is set before the width, so SetStrokeThickness finds a stroke already
 			// there and keeps c instead of supplying black.
-			ol.BorderColor = c;
-			ol.BorderWidth = w;
+			BorderColor = c;
+			BorderWidth = w;
 			return this;
 		}
 
 		// Получает заливку фигуры
 		internal Color GetFill() {
 			return GraphWPFBase.GraphWPFBase.Invoke<Color>(() => {
-				var ol = this;
-
 				// If Fill is not a SolidColorBrush, the as-cast yields null and reading Color
 				// throws NullReferenceException.
-				return (ol.Element().Fill as SolidColorBrush).Color;
+				return (Element().Fill as SolidColorBrush).Color;
 			});
 		}
 		// Изменяет цвет фигуры
 		public override Color Color {
 			get {
-				var ol = this;
-
-				return ol.GetFill();
+				return GetFill();
 			}
 			set {
-				var ol = this;
-
-				ol.SetFillOnUi(value);
+				SetFillOnUi(value);
 			}
 		}
 		// Получает границу фигуры
 		internal Color GetStroke() {
 			return GraphWPFBase.GraphWPFBase.Invoke<Color>(() => {
-				var ol = this;
-
-				var t = ol.Element().Stroke as SolidColorBrush;
+				var t = Element().Stroke as SolidColorBrush;
 				// A missing or non-solid stroke reads as opaque black, the same default
 				// SetStrokeThickness supplies.
 				return t == null ? WPFObjects.ARGB(255, 0, 0, 0) : t.Color;
@@ -182,35 +165,25 @@ namespace WPFObjects {
 		// Изменяет цвет границы фигуры
 		public Color BorderColor {
 			get {
-				var ol = this;
-
-				return ol.GetStroke();
+				return GetStroke();
 			}
 			set {
-				var ol = this;
-
-				ol.SetStrokeOnUi(value);
+				SetStrokeOnUi(value);
 			}
 		}
 		// Получает ширину границы фигуры
 		internal double GetStrokeThickness() {
 			return GraphWPFBase.GraphWPFBase.InvokeReal(() => {
-				var ol = this;
-
-				return ol.Element().StrokeThickness;
+				return Element().StrokeThickness;
 			});
 		}
 		// Изменяет ширину границы фигуры
 		public double BorderWidth {
 			get {
-				var ol = this;
-
-				return ol.GetStrokeThickness();
+				return GetStrokeThickness();
 			}
 			set {
-				var ol = this;
-
-				ol.SetStrokeThicknessOnUi(value);
+				SetStrokeThicknessOnUi(value);
 			}
 		}
 	}
@@ -222,10 +195,8 @@ namespace WPFObjects {
 
 		// Вызывает InitOb1
 		internal void InitOb2(double x, double y, double w, double h, Color c) {
-			var ol = this;
-
 			var o = new Rectangle();
-			ol.InitOb1(x, y, w, h, c, o);
+			InitOb1(x, y, w, h, c, o);
 		}
 
 		// Конструкторы прямоугольника
@@ -235,19 +206,17 @@ namespace WPFObjects {
 			GraphWPFBase.GraphWPFBase.Invoke(d, new object[] { x, y, w, h, c });
 		}
 		public new RectangleWPF SetBorder([Optional, DefaultParameterValue(1d)] double w, Color c) {
-			var ol = this;
 			// The base SetBorder returns this same instance, so the cast back to RectangleWPF
 			// gives the caller the rectangle.
-			return ((BoundedObjectWPF)ol).SetBorder(w, c) as RectangleWPF;
+			return base.SetBorder(w, c) as RectangleWPF;
 		}
 		public RectangleWPF(double x, double y, double w, double h, Color c, double borderWidth, Color borderColor) : base() {
-			var ol = this;
 			Init2();
 			var d = new BorderedRectangleInitializer(InitOb2);
 			GraphWPFBase.GraphWPFBase.Invoke(d, new object[] { x, y, w, h, c });
 			// The border is applied only after the rectangle has been built through Invoke, since
 			// SetBorder needs the shape.
-			ol.SetBorder(borderWidth, borderColor);
+			SetBorder(borderWidth, borderColor);
 		}
 		/// <summary>
 		/// The border colour defaults to black.
@@ -259,11 +228,10 @@ namespace WPFObjects {
 			GraphWPFBase.GraphWPFBase.Invoke(d, new object[] { p.X, p.Y, w, h, c });
 		}
 		public RectangleWPF(Point p, double w, double h, Color c, double borderWidth, Color borderColor) : base() {
-			var ol = this;
 			Init2();
 			var d = new PointBorderedRectangleInitializer(InitOb2);
 			GraphWPFBase.GraphWPFBase.Invoke(d, new object[] { p.X, p.Y, w, h, c });
-			ol.SetBorder(borderWidth, borderColor);
+			SetBorder(borderWidth, borderColor);
 		}
 		public RectangleWPF(Point p, double w, double h, Color c, double borderWidth) : this(p, w, h, c, borderWidth, Colors.Black) { }
 
@@ -291,8 +259,6 @@ namespace WPFObjects {
 
 		// Генерирует изображение и необходимые размеры
 		internal void Rest(double x, double y, double w, double h, BitmapImage b) {
-			var ol = this;
-
 			var i = new Image();
 
 			// Width and Height are also set on the Image, so the bitmap is stretched to w×h.
@@ -300,16 +266,14 @@ namespace WPFObjects {
 			i.Width = w;
 			i.Height = h;
 
-			ol.InitOb(x, y, w, h, i, true, false);
+			InitOb(x, y, w, h, i, true, false);
 		}
 
 		// Инициализирует внутренний объект
 		internal void InitOb2(double x, double y, string fname) {
-			var ol = this;
-
-			var bi = ol.CreateBitmapImage(fname);
+			var bi = CreateBitmapImage(fname);
 			// The size comes from the bitmap's pixel size, so a 48×48 file gives a 48×48 object.
-			ol.Rest(x, y, bi.PixelWidth, bi.PixelHeight, bi);
+			Rest(x, y, bi.PixelWidth, bi.PixelHeight, bi);
 		}
 		// Конструкторы класса PictureWPF
 		public PictureWPF(double x, double y, string fname) : base() {
@@ -320,10 +284,8 @@ namespace WPFObjects {
 
 		// Инициализирует внутренний объект
 		internal void InitOb3(double x, double y, double w, double h, string fname) {
-			var ol = this;
-
-			var bi = ol.CreateBitmapImage(fname);
-			ol.Rest(x, y, w, h, bi);
+			var bi = CreateBitmapImage(fname);
+			Rest(x, y, w, h, bi);
 		}
 		public PictureWPF(double x, double y, double w, double h, string fname) : base() {
 			Init();
@@ -351,9 +313,7 @@ namespace WPFObjects {
 
 		// Инициализирует внутренний объект
 		internal void InitObHidden(double x, double y, string fname) {
-			var ol = this;
-
-			var bi = ol.CreateBitmapImage(fname);
+			var bi = CreateBitmapImage(fname);
 
 			var i = new Image();
 
@@ -363,7 +323,7 @@ namespace WPFObjects {
 
 			// Same as InitOb2 except the last InitOb argument is true; the bool constructor always
 			// comes here.
-			ol.InitOb(x, y, bi.PixelWidth, bi.PixelHeight, i, true, true);
+			InitOb(x, y, bi.PixelWidth, bi.PixelHeight, i, true, true);
 		}
 		// Вспомогательный конструктор
 		internal PictureWPF(bool Hidden, double x, double y, string fname) : base() {
