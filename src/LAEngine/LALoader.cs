@@ -61,7 +61,7 @@ namespace LAEngine
         /// </summary>
         public void SetValue<TL>(string key, TL val)
         {
-            var t = JToken.FromObject(val as object);
+            var t = JToken.FromObject(val);
             var t1 = jObj.SelectToken(key);
             if (t1 == null)
             {

@@ -58,9 +58,8 @@ namespace WPFObjects {
 		public void Apply() {
 			// One factor drives both axes, so aspect ratio is kept; 2 doubles both width and
 			// height.
-			var sca = Tuple.Create(value, value);
-			Target.sca.ScaleX = sca.Item1;
-			Target.sca.ScaleY = sca.Item2;
+			Target.sca.ScaleX = value;
+			Target.sca.ScaleY = value;
 		}
 		protected internal ScaleBinding() { Init(); }
 
@@ -237,8 +236,7 @@ namespace WPFObjects {
 
 		// Получает геометрию прямоугольника
 		internal override Geometry GetInternalGeometry() {
-			var rs = (ob as Shape).RenderedGeometry;
-			return rs;
+			return (ob as Shape).RenderedGeometry;
 		}
 
 		// Конструктор класса
@@ -307,8 +305,7 @@ namespace WPFObjects {
 		internal override Geometry GetInternalGeometry() {
 			// The geometry is the whole bounding box at the origin, regardless of the picture's
 			// transparent pixels.
-			var r = WPFObjects.Rect(0, 0, Width, Height);
-			return new RectangleGeometry(r);
+			return new RectangleGeometry(WPFObjects.Rect(0, 0, Width, Height));
 		}
 
 		// Инициализирует внутренний объект
