@@ -430,7 +430,7 @@ namespace LAEngine {
 			if (moveTimer != null && moveTimer.Enabled) return;
 			// The field is 27×16 cells (x 0–26, y 0–15), indexed by row y, then column x; a
 			// blocked or out-of-field target only turns the player.
-			if (GetX + x < 0 || GetX + x > 26 || GetY + y < 0 || GetY + y > 15 || gridData[GetY + y].NullBasedArray[GetX + x].CantGet) {
+			if (GetX + x < 0 || GetX + x > 26 || GetY + y < 0 || GetY + y > levelGridArr.UpperIndex || gridData[GetY + y].NullBasedArray[GetX + x].CantGet) {
 				sprite.PlayAnim("rotate" + dir);
 			}
 			else {
@@ -453,7 +453,7 @@ namespace LAEngine {
 			else if (dir == "down") b0 = 1;
 
 			// When facing out of the field, the marker follows the player's own cell.
-			if (GetX + b < 0 || GetX + b > 26 || GetY + b0 < 0 || GetY + b0 > 15) useRect.Visible = gridData[GetY].NullBasedArray[GetX].CanUse;
+			if (GetX + b < 0 || GetX + b > 26 || GetY + b0 < 0 || GetY + b0 > levelGridArr.UpperIndex) useRect.Visible = gridData[GetY].NullBasedArray[GetX].CanUse;
 			else {
 				// Facing a nextLevel cell leaves the marker as it was.
 				if (gridData[GetY + b0].NullBasedArray[GetX + b].GridObject != null && gridData[GetY + b0].NullBasedArray[GetX + b].GridObject.typeObject == "nextLevel") return;
@@ -471,7 +471,7 @@ namespace LAEngine {
 			else if (dir == "up") b = -1;
 			else if (dir == "down") b = 1;
 
-			if (GetX + a < 0 || GetX + a > 26 || GetY + b < 0 || GetY + b > 15) return;
+			if (GetX + a < 0 || GetX + a > 26 || GetY + b < 0 || GetY + b > levelGridArr.UpperIndex) return;
 			// A usable cell must hold a GridObject, or the next lines throw
 			// NullReferenceException; only "message" objects act here.
 			if (!gridData[GetY + b].NullBasedArray[GetX + a].CanUse) return;

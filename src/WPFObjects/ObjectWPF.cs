@@ -24,8 +24,6 @@ namespace WPFObjects {
 	public static class WPFObjects {
 		// Создает кисть цвета
 		public static SolidColorBrush ColorBrush(Color c) { return new SolidColorBrush(c); }
-		// Создает цвет из компонент
-		public static Color ARGB(byte a, byte r, byte g, byte b) { return Color.FromArgb(a, r, g, b); }
 		// Создает прямоугольник
 		public static Rect Rect(double x, double y, double w, double h) { return new Rect(x, y, w, h); }
 	}

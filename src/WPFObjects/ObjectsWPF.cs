@@ -158,7 +158,7 @@ namespace WPFObjects {
 				var t = Element().Stroke as SolidColorBrush;
 				// A missing or non-solid stroke reads as opaque black, the same default
 				// SetStrokeThickness supplies.
-				return t == null ? WPFObjects.ARGB(255, 0, 0, 0) : t.Color;
+				return t == null ? Colors.Black : t.Color;
 			});
 		}
 		// Изменяет цвет границы фигуры
