@@ -335,18 +335,18 @@ namespace LAEngine {
 		}
 
 		public static bool operator ==(levelGridArr a, levelGridArr b) {
-			int blockStart;
+			int i;
 			
-			for (blockStart = 0; blockStart < 16; ++blockStart) {
-				if (a.NullBasedArray[blockStart].Clone() != b.NullBasedArray[blockStart].Clone()) return false;
+			for (i = 0; i < 16; ++i) {
+				if (a.NullBasedArray[i].Clone() != b.NullBasedArray[i].Clone()) return false;
 			}
 			return true;
 		}
 		public static bool operator !=(levelGridArr a, levelGridArr b) {
-			int blockStart;
+			int i;
 			
-			for (blockStart = 0; blockStart < 16; ++blockStart) {
-				if (a.NullBasedArray[blockStart].Clone() != b.NullBasedArray[blockStart].Clone()) return true;
+			for (i = 0; i < 16; ++i) {
+				if (a.NullBasedArray[i].Clone() != b.NullBasedArray[i].Clone()) return true;
 			}
 			return false;
 		}
@@ -444,20 +444,20 @@ namespace LAEngine {
 				moveTimer.Start();
 			}
 			// Offset of the faced cell; an unknown dir gives (0, 0), the player's own cell.
-			int b, b0;
-			b = 0;
-			b0 = 0;
-			if (dir == "left") b = -1;
-			else if (dir == "right") b = 1;
-			else if (dir == "up") b0 = -1;
-			else if (dir == "down") b0 = 1;
+			int dx, dy;
+			dx = 0;
+			dy = 0;
+			if (dir == "left") dx = -1;
+			else if (dir == "right") dx = 1;
+			else if (dir == "up") dy = -1;
+			else if (dir == "down") dy = 1;
 
 			// When facing out of the field, the marker follows the player's own cell.
-			if (GetX + b < 0 || GetX + b > 26 || GetY + b0 < 0 || GetY + b0 > levelGridArr.UpperIndex) useRect.Visible = gridData[GetY].NullBasedArray[GetX].CanUse;
+			if (GetX + dx < 0 || GetX + dx > 26 || GetY + dy < 0 || GetY + dy > levelGridArr.UpperIndex) useRect.Visible = gridData[GetY].NullBasedArray[GetX].CanUse;
 			else {
 				// Facing a nextLevel cell leaves the marker as it was.
-				if (gridData[GetY + b0].NullBasedArray[GetX + b].GridObject != null && gridData[GetY + b0].NullBasedArray[GetX + b].GridObject.typeObject == "nextLevel") return;
-				useRect.Visible = gridData[GetY + b0].NullBasedArray[GetX + b].CanUse;
+				if (gridData[GetY + dy].NullBasedArray[GetX + dx].GridObject != null && gridData[GetY + dy].NullBasedArray[GetX + dx].GridObject.typeObject == "nextLevel") return;
+				useRect.Visible = gridData[GetY + dy].NullBasedArray[GetX + dx].CanUse;
 			}
 		}
 

@@ -256,7 +256,7 @@ namespace WPFObjects {
 		}
 
 		// Генерирует изображение и необходимые размеры
-		internal void Rest(double x, double y, double w, double h, BitmapImage b) {
+		internal void InitImage(double x, double y, double w, double h, BitmapImage b) {
 			var i = new Image();
 
 			// Width and Height are also set on the Image, so the bitmap is stretched to w×h.
@@ -271,7 +271,7 @@ namespace WPFObjects {
 		internal void InitOb2(double x, double y, string fname) {
 			var bi = CreateBitmapImage(fname);
 			// The size comes from the bitmap's pixel size, so a 48×48 file gives a 48×48 object.
-			Rest(x, y, bi.PixelWidth, bi.PixelHeight, bi);
+			InitImage(x, y, bi.PixelWidth, bi.PixelHeight, bi);
 		}
 		// Конструкторы класса PictureWPF
 		public PictureWPF(double x, double y, string fname) : base() {
@@ -283,7 +283,7 @@ namespace WPFObjects {
 		// Инициализирует внутренний объект
 		internal void InitOb3(double x, double y, double w, double h, string fname) {
 			var bi = CreateBitmapImage(fname);
-			Rest(x, y, w, h, bi);
+			InitImage(x, y, w, h, bi);
 		}
 		public PictureWPF(double x, double y, double w, double h, string fname) : base() {
 			Init();
